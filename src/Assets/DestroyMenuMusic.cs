@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyMenuMusic : MonoBehaviour
+{
+    public void DestroyMusic()
+    {
+        Destroy(GameObject.FindGameObjectWithTag("Music"));
+    }
+}
