@@ -13,6 +13,7 @@ public class MenuPause : MonoBehaviour
     void Start()
     {
         ToggleCameraStop();
+        ToggleCursorState();
     }
 
     void Update()
