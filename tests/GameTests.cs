@@ -94,6 +94,7 @@ public class GameTests
         Assert.Equal(1, Count("Sonar(Clone)"));
         Assert.True(player.GetComponent<Sonar>().particle_effect.activeSelf);
         Assert.Equal(-1, player.transform.forward.x, 3);
+        Assert.True(GameObject.Find("Bullet(Clone)").transform.position.x < -20);
         Host.Run(1);
         Assert.Equal(1, Count("Bullet(Clone)"));
         Host.Run(0.2f);
@@ -204,5 +205,35 @@ public class GameTests
         Host.Click(650, 440);
         Host.Step();
         Assert.Equal("MenuPrincipal", Host.scene);
+    }
+
+    [Fact]
+    public void ThreeDeathsLeaveTheLastPlayerTheWinner()
+    {
+        Load("Prewarmmusicgame");
+        var music = GameObject.FindGameObjectWithTag("Music");
+        var players = Enumerable.Range(1, 4).Select(n => GameObject.Find("P" + n)).ToArray();
+        var icon = players[1].GetComponent<Shot>().death_icon;
+        Aim(1, 0, 3.8f);
+        Assert.True(players[1] == null && players[0] != null);
+        Assert.True(icon.activeSelf);
+        Assert.Equal(2, Shot.deathcount);
+        Assert.Equal(1, Count("DeathSmoke(Clone)"));
+        Aim(0, -1, 2.2f);
+        Aim(1, -1, 1.2f);
+        Assert.True(GameObject.Find("WinTextP1") != null && GameObject.Find("WinIconP1") != null);
+        var place = players[0].transform.position;
+        int bullets = Count("Bullet(Clone)");
+        Host.Axis("Horizontal1", 1);
+        Host.Run(2);
+        Assert.Equal(place.x, players[0].transform.position.x);
+        Assert.Equal(bullets, Count("Bullet(Clone)"));
+        Host.Press(KeyCode.JoystickButton0);
+        Host.Run(0.04f);
+        Assert.True(Shot.deathcount == 1 && GameObject.Find("P2") != null);
+        Host.Press(KeyCode.JoystickButton7);
+        Host.Step();
+        Assert.True(music == null);
+        Assert.Equal("Prewarmmusicmenu", Host.scene);
     }
 }

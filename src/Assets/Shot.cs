@@ -28,6 +28,7 @@ public class Shot : MonoBehaviour
     GameManager Game_Manager_script;
 
     public GameObject death_icon;
+    GameObject last_bullet;     // the bullet this player fired last, which does not kill it
     
     private float time_started;
     
@@ -76,7 +77,8 @@ public class Shot : MonoBehaviour
         AudioSource.PlayClipAtPoint(sound_shoot, transform.position);
         sonar_player.BasicSonar();
         sonar_player.ShowCharacter(1);
-        Instantiate(shoot, transform.position, transform.rotation);     // instantiate the bullet dduirng the shoot
+        last_bullet = Instantiate(shoot, transform.position, transform.rotation);     // instantiate the bullet dduirng the shoot
+        last_bullet.GetComponent<Rigidbody>().velocity = transform.forward * speedBullet;
         StartCoroutine(ResetShootDelay());
     }
 
@@ -85,5 +87,18 @@ public class Shot : MonoBehaviour
         yield return new WaitForSeconds(shootDelay/ deathcount);
         isShooting = true;
         yield return null;
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("Bullet") && other.gameObject != last_bullet)
+        {
+            deathcount++;
+            AudioSource.PlayClipAtPoint(DeathSound, transform.position);
+            Instantiate(DeathSmokeEffect, transform.position, Quaternion.identity);
+            death_icon.SetActive(true);
+            Destroy(other.gameObject);
+            Destroy(gameObject);
+        }
     }
 }
