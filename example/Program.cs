@@ -106,11 +106,11 @@ public static class Scenes
         foreach (var (x, z) in new[] { (0, 10), (0, -10), (10, 0), (-10, 0) })
             At(new GameObject("Wall") { tag = "Mur" }, x, z).AddComponent<BoxCollider>().size = new Vector3(x == 0 ? 21 : 1, 2, z == 0 ? 21 : 1);
         var door = At(new GameObject("Door"), 0, 6);
-        door.AddComponent<Doors>().time_before_close = 2;
+        door.AddComponent<Doors_scrpt>().time_before_close = 2;
         door.AddComponent<Animation>();
         door.AddComponent<BoxCollider>();
         var trap = At(new GameObject("Trap"), 0, -6);
-        trap.AddComponent<ThisIsATrap>().timeSeen = 2;
+        trap.AddComponent<This_is_a_trap>().timeSeen = 2;
         trap.AddComponent<BoxCollider>().isTrigger = true;
         var obstacle = new GameObject("Obstacle");
         obstacle.AddComponent<Rigidbody>();

@@ -156,6 +156,8 @@ public class GameTests
         Assert.False(player.GetComponent<Sonar>().particle_effect.activeSelf);
         Host.Step();
         Assert.True(player.GetComponent<Sonar>().particle_effect.activeSelf);
+        foreach (var script in typeof(Move).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(MonoBehaviour))))
+            Assert.True(System.IO.File.Exists($"../../../../src/Assets/{script.Name}.cs"), script.Name);
     }
 
     [Fact]

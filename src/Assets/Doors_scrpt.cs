@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class Doors : MonoBehaviour
+public class Doors_scrpt : MonoBehaviour
 {
     Animation animate;
     public float time_before_close;

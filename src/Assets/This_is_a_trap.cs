@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ThisIsATrap : MonoBehaviour
+public class This_is_a_trap : MonoBehaviour
 {
 
     Sonar trapDetected;
