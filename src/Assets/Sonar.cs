@@ -5,7 +5,7 @@ public class Sonar : MonoBehaviour
     public GameObject PlayerSonar;
     public KeyCode Sonnar_Button;
     bool visible;
-    float when_will_appear;
+    float when_will_disappear;
 
     public GameObject particle_effect;
     // Start is called before the first frame update
@@ -29,7 +29,7 @@ public class Sonar : MonoBehaviour
         }
 
         //when is aperance is not true any more
-        if (Time.time >= when_will_appear && visible)
+        if (Time.time >= when_will_disappear && visible)
         {
             visible = false;
             particle_effect.SetActive(false);
@@ -44,7 +44,7 @@ public class Sonar : MonoBehaviour
     public void ShowCharacter(float Time_Visible)
     {
         particle_effect.SetActive(true);
-        when_will_appear = Time.time + Time_Visible;
+        when_will_disappear = Time.time + Time_Visible;
         visible = true;
     }
 
