@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 public class Shot : MonoBehaviour
 {
-    bool isShooting;
+    bool canShoot;
     public GameObject shoot;    // prefab of the bullet
     public float shootDelay;   
 
@@ -42,7 +42,7 @@ public class Shot : MonoBehaviour
 
         Game_Manager_script = Game_Manager.GetComponent<GameManager>();
 
-        isShooting = true;
+        canShoot = true;
   
     }
 
@@ -61,13 +61,13 @@ public class Shot : MonoBehaviour
         float shootV = Input.GetAxis(vertical_axe_shot);        // get an axis xbox joystick axis vertical for shooting
         Vector3 direction = new Vector3(shootH, 0f, shootV);    // setup the vector3 with the axis of the xbox controller
 
-        if (isShooting)
+        if (canShoot)
         {
             if (shootH != 0 || shootV != 0)
             {
                 transform.rotation = Quaternion.LookRotation(direction, Vector3.up);
                 Shoot();
-                isShooting = false;
+                canShoot = false;
             }
         }
     }
@@ -85,7 +85,7 @@ public class Shot : MonoBehaviour
     IEnumerator ResetShootDelay()
     {
         yield return new WaitForSeconds(shootDelay/ deathcount);
-        isShooting = true;
+        canShoot = true;
         yield return null;
     }
 
